@@ -2,7 +2,6 @@ using UnityEngine;
 using Code.Module;
 using Code.Module.Controller;
 using Code.Module.Lib;
-using Code.Module.Utils;
 using Code.Module.View;
 using Game.GameCore;
 using BDFramework.UI;

@@ -6,7 +6,6 @@ using UnityEngine;
 using Code.Module;
 using Code.Module.Controller;
 using Code.Module.Lib;
-using Code.Module.Utils;
 using Code.Module.View;
 using Game.GameCore;
 

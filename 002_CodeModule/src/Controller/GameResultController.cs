@@ -1,4 +1,3 @@
-using BDFramework.Mgr;
 using BDFramework.UFlux;
 using Code.Lib;
 using Code.Module.Lib;

@@ -1,4 +1,3 @@
-using BDFramework.Mgr;
 using BDFramework.UFlux;
 using BDFramework.UI;
 using DG.Tweening;

@@ -2,7 +2,7 @@ using Code.Module.Lib.Core;
 using Code.Module.Model.Vo;
 using Game.GameCore;
 using Game.GameLib;
-using Game.GameLib.SdkCtrl;
+using static Game.GameLib.SdkCtrl;
 using LitJson;
 using System;
 using System.Collections;

@@ -1,18 +1,14 @@
-using com.ootii.Timing;
 
 using DG.Tweening;
 using Game.GameLib;
 using Code.Module.Lib;
-using Code.Module.Ctrl;
 using Code.Module.Model;
-using Code.Module.Plugins;
 using Game.Lib;
 using Game;
 using Game.GameCore;
 using UnityEngine.UI;
 using UnityEngine;
 using BDFramework.UI;
-using Game.GameData;
 using BDFramework;
 using BDFramework.UFlux;
 

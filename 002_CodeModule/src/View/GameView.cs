@@ -1,8 +1,8 @@
 using Game.Lib;
+using Code.Module.Lib;
 using UnityEngine.UI;
 using UnityEngine;
 using GameConfig = Game.GameConfig;
-using Game.GameData;
 using BDFramework.UI;
 using Game.GameCore;
 using BDFramework.UFlux;

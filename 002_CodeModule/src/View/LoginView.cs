@@ -4,7 +4,6 @@ using Code.Module.Lib;
 using Code.Module.Model;
 using Game;
 using Game.GameCore;
-using Game.GameData;
 using Game.GameLib;
 using Game.Lib;
 using UnityEngine;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 
-using com.ootii.Timing;
 
 using DG.Tweening;
 using Game.GameLib;
 using Code.Module.Lib;
-using Code.Module.Ctrl;
 using Code.Module.Model;
-using Code.Module.Plugins;
 using Game.Lib;
 using Game;
 using Game.GameCore;

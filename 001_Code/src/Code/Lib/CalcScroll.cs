@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using BDFramework.UFlux;
-using FairyGUI;
 // 动态计算列表长度
 namespace Code.Lib
 {

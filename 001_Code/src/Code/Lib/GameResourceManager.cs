@@ -1,4 +1,3 @@
-using FairyGUI;
 using BDFramework.UFlux;
 using UnityEngine;
 

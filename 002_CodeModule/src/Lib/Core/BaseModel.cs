@@ -130,14 +130,14 @@ namespace Code.Module.Lib.Core
             {
                 //通讯的时候锁住页面
                 if(isShowModalRun)
-                    ModuleManager.getInstance().openModule(BDFramework.UI.WinEnum.HTTP_MODAL_VIEW, isShowModalRun);
+                    ModuleManager.getInstance().openModule(global::BDFramework.UI.WinEnum.HTTP_MODAL_VIEW, isShowModalRun);
             }
             HttpClient.getInstance().post(url, datas, (bool issucc, string result) =>
             {
                 // Runs on success and on failure. GameMsgModel uses this event to reset its
                 // polling countdown, and the modal is closed on every response.
                 GameEventManager.DispatchEvent("ONCE_DATA_UPDATE_FINISh");
-                ModuleManager.getInstance().closeModule(BDFramework.UI.WinEnum.HTTP_MODAL_VIEW);
+                ModuleManager.getInstance().closeModule(global::BDFramework.UI.WinEnum.HTTP_MODAL_VIEW);
                 if (issucc)
                 {
                     if (beforeAction != null)

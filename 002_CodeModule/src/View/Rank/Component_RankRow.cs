@@ -2,7 +2,6 @@ using BDFramework.UI;
 using BDFramework.UFlux;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 using Code.Lib;

@@ -1,17 +1,12 @@
 using System.Security.Cryptography;
-using BDFramework.EventSystem;
-using BDFramework.Sql;
 using BDFramework.UnitTest;
-using Code.BDFramework.VersionSystem;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace Code.BDFramework.UnitTest
 {
     using global::BDFramework.UnitTest;
     using BDFramework;
     using global::BDFramework.ResourceMgr;
-    using Tool;
 
     /// <summary>
     /// 资源管理器

@@ -1,7 +1,6 @@
 using BDFramework.ResourceMgr;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace Code.Game.Lib{
     /// <summary>

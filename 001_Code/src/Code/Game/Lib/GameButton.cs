@@ -1,9 +1,7 @@
-using BDFramework.Helper;
 using BDFramework.ResourceMgr;
 using DG.Tweening;
 using Game.GameCore;
 using Game.GameLib;
-using Game.Tools;
 using ILRuntime.Runtime.Intepreter;
 using UnityEngine;
 using UnityEngine.EventSystems;

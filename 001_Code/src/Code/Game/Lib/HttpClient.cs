@@ -5,7 +5,6 @@ using BDFramework.ResourceMgr;
 using BestHTTP;
 using LitJson;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace Code.Game.Lib
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LitJson;
-using Model;
 using UnityEngine;
 
 namespace Code.Game.Lib{

@@ -1,14 +1,11 @@
-using Code.BDFramework.Module.EventSystem;
 using Code.Game.Lib;
 using Code.Module.Controller;
 using Code.Module.Lib;
 using Code.Module.Model;
-using FairyGUI;
 using Game.GameCore;
 using BDFramework.UFlux;
 using UnityEngine;
 using BDFramework.UI;
-using Code.BDFramework.UGUI;
 using Code.BDFramework;
 
 namespace Code.Module.Controller

@@ -3,10 +3,8 @@ using Code.Module.Controller;
 using Code.Module.Lib;
 using Code.Module.Model;
 using DG.Tweening;
-using FairyGUI;
 using Game.GameCore;
 using Game.Model;
-using Game.Tools;
 using BDFramework.UFlux;
 using BDFramework.UI;
 

@@ -361,6 +361,22 @@ namespace ILRuntime.Runtime.Generated
             ((global::Game.GameLib.SdkCtrl.WeChatUserInfoVo)o).invote_uid = (System.Int64)v;
         }
 
+        static StackObject* CopyToStack_invote_uid_10(ref object o, ILIntepreter __intp, StackObject* __ret, IList<object> __mStack)
+        {
+            var result_of_this_method = ((global::Game.GameLib.SdkCtrl.WeChatUserInfoVo)o).invote_uid;
+            __ret->ObjectType = ObjectTypes.Long;
+            *(long*)&__ret->Value = result_of_this_method;
+            return __ret + 1;
+        }
+
+        static StackObject* AssignFromStack_invote_uid_10(ref object o, ILIntepreter __intp, StackObject* ptr_of_this_method, IList<object> __mStack)
+        {
+            ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
+            System.Int64 @invote_uid = *(long*)&ptr_of_this_method->Value;
+            ((global::Game.GameLib.SdkCtrl.WeChatUserInfoVo)o).invote_uid = @invote_uid;
+            return ptr_of_this_method;
+        }
+
         static object get_device_type_11(ref object o)
         {
             return ((global::Game.GameLib.SdkCtrl.WeChatUserInfoVo)o).device_type;

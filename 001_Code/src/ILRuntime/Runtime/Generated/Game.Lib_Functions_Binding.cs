@@ -117,5 +117,31 @@ namespace ILRuntime.Runtime.Generated
             }
         }
 
+        /// <summary>
+        /// Redirection for doTweenDelay(delayedTimer, loopTimes, cb). cb is at esp-1, loopTimes at
+        /// esp-2 and delayedTimer at esp-3. The method returns void, so nothing is pushed.
+        /// </summary>
+        static StackObject* doTweenDelay_2(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
+        {
+            AppDomain __domain = __intp.AppDomain;
+            StackObject* ptr_of_this_method;
+            StackObject* __ret = ILIntepreter.Minus(__esp, 3);
+
+            ptr_of_this_method = ILIntepreter.Minus(__esp, 1);
+            System.Action @cb = (System.Action)typeof(System.Action).CheckCLRTypes(StackObject.ToObject(ptr_of_this_method, __domain, __mStack));
+            __intp.Free(ptr_of_this_method);
+
+            // The int and the float are held in the slot itself, so there is nothing to free.
+            ptr_of_this_method = ILIntepreter.Minus(__esp, 2);
+            System.Int32 @loopTimes = ptr_of_this_method->Value;
+
+            ptr_of_this_method = ILIntepreter.Minus(__esp, 3);
+            System.Single @delayedTimer = *(float*)&ptr_of_this_method->Value;
+
+            global::Game.Lib.Functions.doTweenDelay(@delayedTimer, @loopTimes, @cb);
+
+            return __ret;
+        }
+
     }
 }

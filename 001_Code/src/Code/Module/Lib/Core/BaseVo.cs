@@ -4,8 +4,6 @@ using System.Reflection;
 using Code.Game.Lib;
 using Game.GameCore;
 using LitJson;
-using Model;
-using Tool;
 using UnityEngine;
 
 namespace Code.Module.Lib.Core
