@@ -36,6 +36,30 @@ namespace Tests
             return w == null || !w.Transform.gameObject.activeSelf ? null : w.Transform;
         }
 
+        /// <summary>J4: GameView hands its Player to a FollowPlayer on the main camera, which keeps level with the
+        /// rocket as it flies; closing the view takes the follower off and drops the rocket.</summary>
+        [Fact]
+        public void GameViewCameraFollowsThePlayer()
+        {
+            var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+            cam.AddComponent<Camera>();
+            M.openModule(WinEnum.Game_View);
+            Assert.Same(Win(WinEnum.Game_View).Find("Player").gameObject, cam.GetComponent<FollowPlayer>().PlayerObj);
+            Assert.Equal(2.815f, cam.transform.position.y);
+            Frames(1);
+            GameEventManager.DispatchEvent("update_init_rocket_power_val", 10f);
+            GameEventManager.DispatchEvent("update_init_light_val", 5f);
+            GameEventManager.DispatchEvent("GAME_START", null);
+            Frames(50);
+            float x = Player.Instance.transform.position.x;
+            Assert.InRange(x, 9.9f, 10.1f);
+            Assert.Equal(x, cam.transform.position.x);
+            M.closeModule(WinEnum.Game_View);
+            M.closeModule(WinEnum.GameUI_View);
+            Assert.Null(cam.GetComponent<FollowPlayer>());
+            Object.Destroy(cam);
+        }
+
         /// <summary>J9: the HTTP modal's spinner keeps still for the first 0.5 s, then turns; closing unloads it.</summary>
         [Fact]
         public void HttpModalSpinnerTurnsAfterHalfASecond()
