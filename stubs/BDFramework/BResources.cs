@@ -30,8 +30,6 @@ namespace BDFramework.ResourceMgr
             return hit as T;
         }
 
-        public static int LoadedCount { get { return cache.Count; } }
-
         public static void UnloadAll() { cache.Clear(); }
 
         /// <summary>Loads on the next frame and hands the asset to the callback.</summary>

@@ -66,7 +66,6 @@ namespace UnityEngine
         internal bool awoken;
         internal bool started;
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.Run(routine, this); }
-        public void StopAllCoroutines() { PlayerLoop.StopAll(this); }
 
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         /// <summary>Calls a message method (Awake, Start, Update...) declared by the behaviour's class, whatever its access.</summary>
@@ -232,7 +231,6 @@ namespace UnityEngine
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -335,9 +333,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return 0.02f; } }
-        public static float fixedDeltaTime { get { return 0.02f; } }
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 
     /// <summary>
@@ -359,7 +355,6 @@ namespace UnityEngine
 
         public static void Tick()
         {
-            Time.frameCount++;
             Time.time += Time.deltaTime;
             behaviours.RemoveAll(b => b.destroyed);
             MonoBehaviour[] all = behaviours.ToArray();
@@ -397,11 +392,6 @@ namespace UnityEngine
             coroutines.Add(c);
             Advance(c);
             return c;
-        }
-
-        internal static void StopAll(MonoBehaviour owner)
-        {
-            foreach (Coroutine c in coroutines) if (c.owner == owner) c.done = true;
         }
 
         static void Step(Coroutine c)

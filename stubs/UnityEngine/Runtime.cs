@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("[Warning] " + message); }
         public static void LogError(object message) { Console.WriteLine("[Error] " + message); }
         public static void LogException(Exception e) { Console.WriteLine("[Exception] " + e); }
     }
@@ -188,7 +187,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         /// <summary>There is no sound device: the clip played is printed.</summary>
         public void PlayOneShot(AudioClip clip)
         {
@@ -200,15 +198,12 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction
     {
         static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        public string url { get; private set; }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
-        public bool isDone { get { return true; } }
         public override bool keepWaiting { get { return false; } }
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 using (var reply = http.GetAsync(url).GetAwaiter().GetResult())

@@ -26,9 +26,7 @@ namespace UnityEngine.UI
     public class Slider : MonoBehaviour
     {
         float _value;
-        public float minValue = 0;
-        public float maxValue = 1;
-        public float value { get { return _value; } set { _value = Mathf.Clamp(value, minValue, maxValue); } }
+        public float value { get { return _value; } set { _value = Mathf.Clamp01(value); } }
     }
 
     public class CanvasScaler : MonoBehaviour
