@@ -38,22 +38,30 @@ namespace Tests
             }
         }
 
-        /// <summary>J2 on Android: the game modal covers the sign-in through the ShareSDK stand-in, then the WeChat account logs in.</summary>
+        /// <summary>J2 on Android: the game modal covers the sign-in through the ShareSDK stand-in, then the WeChat account
+        /// logs in; a later start logs in as that account again by its remembered name.</summary>
         [Theory]
         [InlineData("--editor")]
         [InlineData("")]
         public void AndroidSignsInThroughWeChat(string mode)
         {
             using (var server = new Server())
-            using (var game = new Game(server, mode + " --platform android"))
             {
-                string s = game.Do("click btn_normal_login");
-                Assert.Contains("GameModalView (Top)", s);
-                Assert.DoesNotContain("MainView", s);
-                s = game.Do("wait 1.5");
-                Assert.DoesNotContain("GameModalView", s);
-                Assert.DoesNotContain("LoginView", s);
-                Assert.Equal("WeChatStub", Play.Text(s, "avatar/user_name"));
+                string workDir;
+                using (var game = new Game(server, mode + " --platform android"))
+                {
+                    workDir = game.WorkDir;
+                    string s = game.Do("click btn_normal_login");
+                    Assert.Contains("GameModalView (Top)", s);
+                    Assert.DoesNotContain("MainView", s);
+                    s = game.Do("wait 1.5");
+                    Assert.DoesNotContain("GameModalView", s);
+                    Assert.DoesNotContain("LoginView", s);
+                    Assert.Equal("WeChatStub", Play.Text(s, "avatar/user_name"));
+                    Assert.Equal("800", Play.Text(game.Do("click btn_strong", "click btn_up_superfly", "wait 0.5"), "gold_border/Text"));
+                }
+                using (var game = new Game(server, mode + " --platform android", workDir))
+                    Assert.Equal("800", Play.Text(game.Do("click btn_normal_login", "wait 1.5"), "gold_border/Text"));
             }
         }
 

@@ -150,7 +150,7 @@ namespace GameServer
             User user = null;
             if (unionId != "")
                 user = Users.FirstOrDefault(u => u.UnionId == unionId);
-            else if (userName != "")
+            if (user == null && userName != "")
                 user = Users.FirstOrDefault(u => u.Name == userName);
             if (user == null)
             {
