@@ -238,16 +238,15 @@ namespace DG.Tweening
         /// <summary>Tweens from the getter's value (read when the tween starts) to endValue.</summary>
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Tweener.Make<float>(null, () => getter(), v => setter(v), endValue, duration, LerpFloat);
+            return Tweener.Make<float>(null, () => getter(), v => setter(v), endValue, duration, Mathf.Lerp);
         }
 
         /// <summary>Tweens a value from startValue to endValue, handing each step to the setter.</summary>
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
         {
-            return Tweener.Make<float>(null, () => startValue, v => setter(v), endValue, duration, LerpFloat);
+            return Tweener.Make<float>(null, () => startValue, v => setter(v), endValue, duration, Mathf.Lerp);
         }
 
-        internal static float LerpFloat(float a, float b, float t) { return a + (b - a) * t; }
     }
 
     public static class ShortcutExtensions
@@ -262,7 +261,7 @@ namespace DG.Tweening
         {
             return Tweener.Make<float>(target, () => target.localScale.x,
                 v => { Vector3 s = target.localScale; s.x = v; target.localScale = s; },
-                endValue, duration, DOTween.LerpFloat);
+                endValue, duration, Mathf.Lerp);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
@@ -275,14 +274,14 @@ namespace DG.Tweening
         {
             return Tweener.Make<float>(target, () => target.anchoredPosition.y,
                 v => { Vector2 p = target.anchoredPosition; p.y = v; target.anchoredPosition = p; },
-                endValue, duration, DOTween.LerpFloat);
+                endValue, duration, Mathf.Lerp);
         }
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return Tweener.Make<float>(target, () => target.color.a,
                 v => { Color c = target.color; c.a = v; target.color = c; },
-                endValue, duration, DOTween.LerpFloat);
+                endValue, duration, Mathf.Lerp);
         }
 
         /// <summary>Pauses the running top-level tweens whose target is this component; returns how many.</summary>

@@ -253,8 +253,7 @@ namespace UnityEngine
             if (list != null) { list.Remove(this); list.Add(this); }
         }
 
-        /// <summary>Finds a descendant by a '/' path of names, inactive ones included.</summary>
-        public Transform Find(string path) { return Find(path, false); }
+        /// <summary>The first active descendant of that name, depth first.</summary>
         internal Transform FindActive(string name)
         {
             foreach (Transform c in children)
@@ -266,7 +265,9 @@ namespace UnityEngine
             }
             return null;
         }
-        Transform Find(string path, bool activeOnly)
+
+        /// <summary>Finds a descendant by a '/' path of names, inactive ones included.</summary>
+        public Transform Find(string path)
         {
             Transform t = this;
             foreach (string part in path.Split('/'))
