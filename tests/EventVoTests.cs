@@ -2,6 +2,7 @@ extern alias main;
 extern alias hotfix;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Game.GameCore;
 using Game.GameLib;
 using Game.Model.Vo;
@@ -72,11 +73,11 @@ namespace Tests
             ModelEventManager.DispatchEvent(key);
             foreach (var kv in saved) Hub.Main[kv.Key] = kv.Value;
             Assert.Equal(0, n);
-            Assert.Equal(1, Hub.Before(key));
-            Assert.Equal(1, Hub.After(key));
+            Assert.Equal(0, Hub.Before(key));
+            Assert.Equal(0, Hub.After(key));
         }
 
-        /// <summary>L12: both module copies' BaseVo: numbers through double, JsonData kept, bad values skipped.</summary>
+        /// <summary>L12: both module copies' BaseVo: numbers through double in any culture, JsonData kept, nulls and bad values skipped.</summary>
         [Fact]
         public void BaseVoFillsPropertiesAndSkipsBadValues()
         {
@@ -93,6 +94,19 @@ namespace Tests
                 Assert.Equal(7, vo.i);
                 Assert.Equal("y", vo.s);
             }
+
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                foreach (IVo vo in new IVo[] { new MainVo(), new HotVo() })
+                {
+                    vo.s = "x";
+                    vo.initData(JsonMapper.ToObject("{\"l\":\"12.7\",\"s\":null,\"i\":2.5}"));
+                    Assert.Equal((12L, 2, (string)null), (vo.l, vo.i, vo.s));
+                }
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
 
             var v = new VersionDataVo();
             v.initData(JsonMapper.ToObject("{\"Code\":\"3\",\"Env\":\"dev\",\"zz\":1}"));

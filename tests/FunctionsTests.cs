@@ -67,11 +67,12 @@ namespace Tests
             Assert.Equal(-225, F.mathTriangle(Vector3.zero, new Vector3(1, 9, 1)));
             Assert.Equal(-225, F.mathTriangle(Vector3.zero, new Vector3(1, 1, 9), false));
             var p = new Vector3(1, 2, 3);
-            Assert.Equal(new Vector3(3, 2, 3), F.mathDirectForAngle(p, 0, 2));
+            Assert.Equal(new Vector3(-1, 2, 3), F.mathDirectForAngle(p, 0, 2));
             Assert.Equal(new Vector3(1, 4, 3), F.mathDirectForAngle(p, 90, 2));
-            Assert.Equal(new Vector3(-1, 2, 3), F.mathDirectForAngle(p, 180, 2));
+            Assert.Equal(new Vector3(3, 2, 3), F.mathDirectForAngle(p, 180, 2));
             Assert.Equal(new Vector3(1, 0, 3), F.mathDirectForAngle(p, 630, 2));
-            Assert.Equal(p, F.mathDirectForAngle(p, -90, 2));
+            Assert.Equal(new Vector3(1, 0, 3), F.mathDirectForAngle(p, -90, 2));
+            Assert.Equal(new Vector3(3, 2, 3), F.mathDirectForAngle(p, -180, 2));
             Assert.Equal(new Vector3(1, 2, 5), F.mathDirectForAngle(p, 90, 2, 3));
             Vector3 d = F.mathDirectForAngle(p, 30, 2, 3);
             Near(1 - Mathf.Sqrt(3), 2, d);

@@ -42,7 +42,7 @@ namespace Tests
 
             RectTransform content = Rect(123, 0);
             var rows = new List<RectTransform> { Rect(200, 40), Rect(300, 60) };
-            Assert.Equal(Vector2.zero, CalcScroll.getContentSize_irregular(rows, 5, content));
+            Assert.Equal(new Vector2(300, 110), CalcScroll.getContentSize_irregular(rows, 5, content));
             Assert.Equal(new Vector2(123, 110), content.sizeDelta);
             Assert.Equal((new Vector2(150, -20), new Vector2(150, -75)), (rows[0].anchoredPosition, rows[1].anchoredPosition));
             PlayerLoop.Tick();

@@ -60,7 +60,7 @@ namespace Tests
             Object.Destroy(cam);
         }
 
-        /// <summary>J9: the HTTP modal's spinner keeps still for the first 0.5 s, then turns; closing unloads it.</summary>
+        /// <summary>J9: the HTTP modal's spinner keeps still for the first 0.5 s, then turns; closing unloads it, and a later show loads it again.</summary>
         [Fact]
         public void HttpModalSpinnerTurnsAfterHalfASecond()
         {
@@ -72,6 +72,13 @@ namespace Tests
             Assert.NotEqual(0f, loading.localEulerAngles.z);
             M.closeModule(WinEnum.HTTP_MODAL_VIEW);
             Assert.Null(UIManager.Inst.GetWindow((int)WinEnum.HTTP_MODAL_VIEW));
+
+            dynamic ctrl = System.Activator.CreateInstance(Code.GetType("Code.Module.Controller.HttpModalController"), WinEnum.HTTP_MODAL_VIEW);
+            ctrl.show();
+            ctrl.close();
+            ctrl.show();
+            Assert.NotNull(Win(WinEnum.HTTP_MODAL_VIEW));
+            ctrl.close();
         }
 
         /// <summary>J9: the game modal stays until CLOSE_GAME_MODAL, which closes and unloads it.</summary>

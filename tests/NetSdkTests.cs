@@ -67,7 +67,7 @@ namespace Tests
             return got;
         }
 
-        /// <summary>L9: form posts (null values left out); only 200 succeeds; failures still call back.</summary>
+        /// <summary>L9: form posts (null values left out); a get sends no body; only 200 succeeds; failures still call back.</summary>
         [Fact]
         public void HttpClientPostsFormsAndReportsOnlyStatus200AsSuccess()
         {
@@ -81,6 +81,11 @@ namespace Tests
 
                 Assert.Equal(Tuple.Create(false, "e=boom"), Post(echo.Url + "500", new Hashtable { { "e", "boom" } }));
                 Assert.False(Post(echo.Url + "201", new Hashtable()).Item1);
+
+                Tuple<bool, string> got = null;
+                HttpClient.getInstance().get(echo.Url + "200", (bool ok2, string body) => got = Tuple.Create(ok2, body));
+                PlayerLoop.Tick();
+                Assert.Equal(Tuple.Create(true, ""), got);
             }
             string closed = "http://127.0.0.1:" + FreePort() + "/";
             Assert.Equal(Tuple.Create(false, (string)null), Post(closed, new Hashtable()));
@@ -91,7 +96,8 @@ namespace Tests
             Assert.True(called);
         }
 
-        /// <summary>L9: the version settings come from the server and are in place when UPDATE_VERSION_CONFIG_FINISH fires.</summary>
+        /// <summary>L9: the version settings come from the server and are in place when UPDATE_VERSION_CONFIG_FINISH fires;
+        /// a failed request still fires it and keeps the settings.</summary>
         [Fact]
         public void VersionModelFillsDataBeforeDispatching()
         {
@@ -108,6 +114,12 @@ namespace Tests
                     PlayerLoop.Tick();
                     Assert.Equal("http://127.0.0.1:" + server.Port, seen);
                     Assert.Equal("dev", VersionModel.getInstance().data.Env);
+
+                    seen = null;
+                    GameConfig.version_url = "http://127.0.0.1:" + FreePort() + "/server_version";
+                    VersionModel.getInstance().getVersionData();
+                    PlayerLoop.Tick();
+                    Assert.Equal("http://127.0.0.1:" + server.Port, seen);
                 }
                 finally
                 {
@@ -190,6 +202,8 @@ namespace Tests
                 Assert.Equal("WeChatStub", login.userName);
                 Assert.True(login.isLoginSucc);
                 Assert.False(login.isVisual);
+                GameConfig.shareSDK.authHandler(0, ResponseState.Cancel, PlatformType.WeChat, new Hashtable());
+                Assert.False(login.isLoginSucc);
 
                 sdk.makeVisualDataLogin("p1");
                 Assert.True(login.isVisual);

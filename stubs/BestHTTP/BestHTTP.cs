@@ -33,10 +33,7 @@ namespace BestHTTP
             this.callback = callback;
         }
 
-        /// <summary>The body when no form field was added.</summary>
-        public byte[] RawData { get; set; }
-
-        /// <summary>Form fields are sent as application/x-www-form-urlencoded and take the place of RawData.</summary>
+        /// <summary>Form fields are sent as the body, application/x-www-form-urlencoded.</summary>
         public void AddField(string name, string value)
         {
             fields.Add(new KeyValuePair<string, string>(name, value));
@@ -51,7 +48,6 @@ namespace BestHTTP
                 using (HttpRequestMessage message = new HttpRequestMessage(ToHttpMethod(method), uri))
                 {
                     if (fields.Count > 0) message.Content = new FormUrlEncodedContent(fields);
-                    else if (RawData != null) message.Content = new ByteArrayContent(RawData);
                     using (HttpResponseMessage reply = client.Send(message))
                     {
                         byte[] data = reply.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();

@@ -25,9 +25,13 @@ namespace DG.Tweening
         public Tween OnStepComplete(TweenCallback action) { onStepComplete = action; return this; }
         /// <summary>0 or 1 plays once, -1 loops forever, n plays n cycles (each restarts from the start).</summary>
         public Tween SetLoops(int loops) { this.loops = loops; return this; }
-        /// <summary>With false the tween stays usable after it finished (a sequence can then be appended to).</summary>
+        /// <summary>With false the tween stays alive after it finished, until it is killed.</summary>
         public Tween SetAutoKill(bool autoKillOnCompletion) { autoKill = autoKillOnCompletion; return this; }
         public Tween Pause() { paused = true; return this; }
+        /// <summary>Stops the tween where it is and drops it.</summary>
+        public void Kill() { killed = true; TweenManager.Remove(this); }
+        /// <summary>True once the tween has started (its first frame has run).</summary>
+        public bool IsInitialized() { return started; }
 
         internal virtual void OnStart() { }
         /// <summary>Plays the current cycle by dt; returns the leftover time if the cycle ended, else -1.</summary>
@@ -114,32 +118,27 @@ namespace DG.Tweening
 
         internal Sequence() { }
 
-        /// <summary>Takes the tween out of the top-level list; it plays after everything already here.</summary>
+        /// <summary>Takes the tween out of the top-level list; it plays after everything already here.
+        /// A sequence that has started takes nothing more: the call is logged and ignored.</summary>
         public Sequence Append(Tween t)
         {
-            if (t == null || t == this) return this;
+            if (t == null || t == this || Locked()) return this;
             TweenManager.Remove(t);
             t.parent = this;
-            AddPart(t);
+            parts.Add(t);
             return this;
         }
 
         public Sequence AppendCallback(TweenCallback callback)
         {
-            AddPart(new CallbackPart(callback) { parent = this });
+            if (!Locked()) parts.Add(new CallbackPart(callback) { parent = this });
             return this;
         }
 
-        private void AddPart(Tween t)
+        private bool Locked()
         {
-            parts.Add(t);
-            if (complete && !killed)
-            {
-                // Finished but kept (SetAutoKill(false)): play the new part from the next frame on.
-                complete = false;
-                doneLoops = Math.Max(loops, 1) - 1;
-                TweenManager.Add(this);
-            }
+            if (started) Debug.LogError("DOTween: a sequence that has started can't be appended to");
+            return started;
         }
 
         internal override float PlayCycle(float dt)

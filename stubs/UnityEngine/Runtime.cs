@@ -195,7 +195,7 @@ namespace UnityEngine
     }
 
     /// <summary>Downloads for real; the request blocks until the reply is in.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         public string error { get; private set; }
@@ -214,6 +214,9 @@ namespace UnityEngine
             }
             catch (Exception e) { error = e.Message; }
         }
+
+        /// <summary>Drops the downloaded bytes (the stand-in holds nothing native).</summary>
+        public void Dispose() { bytes = null; }
 
         public Texture2D texture
         {

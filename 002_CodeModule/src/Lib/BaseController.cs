@@ -53,7 +53,7 @@ namespace Code.Module.Lib
             if (isCLoseAndUnloader)
             {
                 UIManager.Inst.UnLoadWindow(view_flag);
-                 
+                isLoad = false;
             }
         }
 
@@ -68,7 +68,8 @@ namespace Code.Module.Lib
         }
 
         /// <summary>
-        /// The window is loaded only on the first show, and later shows reuse it.
+        /// The window is loaded on the first show and again after a close that unloaded it; other
+        /// shows reuse it.
         /// </summary>
         public virtual void show()
         {

@@ -25,7 +25,7 @@ namespace Code.Module.View
         private Image loading;
 
         private double time = 0;
-        private float ij = 0;
+        private float ij = 1;
         /// <summary>
         /// Loading overlay whose spinner starts turning only after half a second of being open.
         /// </summary>
@@ -57,9 +57,8 @@ namespace Code.Module.View
             this.time += Time.deltaTime;
             if (this.time > 0.5)
             {
-                // ij grows by one each tick, so the rotation per tick speeds up: 0, 1, 2, ...
-                // degrees.
-                this.loading.transform.Rotate(new Vector3(0, 0, this.ij++));
+                // A steady step of ij degrees each tick.
+                this.loading.transform.Rotate(new Vector3(0, 0, this.ij));
             }
         }
     }

@@ -145,11 +145,11 @@ namespace Code.Module.View
 			string desc = obj as string;
 			client_prompt_desc.text = desc;
 
-			// A new prompt pauses the running sequence so its end callback cannot hide the new
+			// A new prompt kills the running sequence so its end callback cannot hide the new
 			// message early.
 			if (this.seq != null) {
 				this.client_prompt_border.DOPause ();
-				this.seq.Pause ();
+				this.seq.Kill ();
 			}
 			this.seq = DOTween.Sequence ();
             seq.Append (client_prompt_border.DOFade(1, 0.1f));

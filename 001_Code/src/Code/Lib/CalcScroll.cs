@@ -113,7 +113,7 @@ namespace Code.Lib
                 sq.Append(rectItem.DOAnchorPosY(tempPos.y, 0.1f + i * 0.1f));
                 rowIndex++;
             }
-            return Vector2.zero;
+            return context_size;
         }
         // 动态计算位置
         public static Vector2 getPos(int row,int col,float width,float height,float gap,float pyx,float pyy){

@@ -21,10 +21,13 @@ namespace Game.GameCore
             if (_setListeners.TryGetValue(key, out List<Action<object>> callbackList))
             {
                 // Count is re-read on every pass, so a listener added during dispatch also runs
-                // now. Removing one during dispatch can skip the next listener.
+                // now. A listener that removes itself (or an earlier one) moves the next one into
+                // its place, so that place is run again.
                 for (var i = 0; i < callbackList.Count; i++)
                 {
-                    callbackList[i].Invoke(value);
+                    var callback = callbackList[i];
+                    callback.Invoke(value);
+                    if (i < callbackList.Count && callbackList[i] != callback) i--;
                 }
             }
         }

@@ -24,10 +24,14 @@ namespace Game.GameLib
         private Sequence seq;
         private void Awake()
         {
-            // The sequence is created once and kept alive, so every animated update is appended
-            // after the ones already queued.
+            // The sequence is kept alive until it is replaced or the component is destroyed, so
+            // animated updates made in the same frame are appended after the ones already queued.
             seq = DOTween.Sequence();
             seq.SetAutoKill(false);
+        }
+        private void OnDestroy()
+        {
+            seq.Kill();
         }
         /// <summary>
         /// 设定值
@@ -48,14 +52,21 @@ namespace Game.GameLib
             else
             {
                 newVal = inval;
+                // A sequence takes no more tweens once it has started, so a started one is replaced.
+                if (seq.IsInitialized())
+                {
+                    seq.Kill();
+                    seq = DOTween.Sequence();
+                    seq.SetAutoKill(false);
+                }
                 seq.Append(DOTween.To(delegate (float val) {
                     // Flooring shows whole numbers while the tween passes through fractions; going
                     // from 10 to 13 shows 10, 11, 12 and then 13.
                     var floatVal = Math.Floor(val);
                     this.text.text = preExtStr + floatVal + lastExtStr;
                 }, oldval, newVal, 0.4f));
-                // Updated right away instead of when the tween finishes, so rapid calls chain one
-                // step after another without overlapping.
+                // Updated right away instead of when the tween finishes, so calls in the same frame
+                // chain one step after another, and a later call counts on from the last value set.
                 oldval = newVal;
             }
         }

@@ -28,9 +28,9 @@ namespace Game.GameLib
         /// 清除所有事件
         /// </summary>
         public static void clearAllEvent() {
-            // Only the main listener table is cleared; before and after listeners registered with
-            // the other methods stay in place.
             _setListeners.Clear ();
+            _setBeforeListeners.Clear ();
+            _setAfterListeners.Clear ();
         }
 
         /// <summary>
@@ -48,9 +48,11 @@ namespace Game.GameLib
                 for (int i = 0; i < _listListeners.Count; i++)
                 {
                     // The count is re-read on every pass, so a listener added during dispatch is
-                    // also called in the same dispatch, and removing one can make the next
-                    // listener be skipped.
-                    _listListeners[i].Invoke(value);
+                    // also called in the same dispatch. A listener that removes itself (or an
+                    // earlier one) moves the next one into its place, so that place is run again.
+                    EventListener listener = _listListeners[i];
+                    listener.Invoke(value);
+                    if (i < _listListeners.Count && _listListeners[i] != listener) i--;
                 }
             }
         }

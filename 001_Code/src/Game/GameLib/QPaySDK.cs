@@ -50,8 +50,9 @@ namespace Game.GameLib
 
                 UnityEngine.Debug.Log("run getMeid");
                 // Whatever getMeid returns, null included, is dispatched unchanged and
-                // synchronously.
-                meid = manager.Call<string>("getMeid");
+                // synchronously; when the device refuses the call, "" is dispatched.
+                try { meid = manager.Call<string>("getMeid"); }
+                catch (System.Exception e) { Debug.LogError(e); }
 
                 GameEventManager.DispatchEvent("GAME_SYSTEM_TRIGGER_IMEI_RESULT", meid);
         }

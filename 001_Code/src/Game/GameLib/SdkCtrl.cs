@@ -130,8 +130,8 @@ public class SdkCtrl : BaseMainClass<SdkCtrl>
     }
 
 	/// <summary>
-	/// On Fail or Cancel, wechatUserInfoVO is left unchanged, so the event carries the previous
-	/// login's data, or null if none succeeded yet. On Success, a missing key or a non-numeric
+	/// On Fail or Cancel, wechatUserInfoVO is replaced by an empty one whose isLoginSucc is false,
+	/// so the event carries a failure. On Success, a missing key or a non-numeric
 	/// expiresIn or expiresTime throws before anything is dispatched.
 	/// </summary>
 	void OnAuthResultHandler(int reqID, ResponseState state, PlatformType type, Hashtable result)
@@ -168,11 +168,13 @@ public class SdkCtrl : BaseMainClass<SdkCtrl>
 		{
 			Debug.Log("************ Error !***********");
 			Debug.Log("fail! throwable stack = " + result["stack"] + "; error msg = " + result["msg"]);
+			wechatUserInfoVO = new WeChatUserInfoVo();
 		}
 		else if (state == ResponseState.Cancel)
 		{
 			Debug.Log("************cancel !***********");
 			Debug.Log("************cancel !***********");
+			wechatUserInfoVO = new WeChatUserInfoVo();
 		}
 
 		Debug.Log("OnAuthResultHandler-------OnAuthResultHandler");

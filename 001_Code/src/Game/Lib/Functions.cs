@@ -69,6 +69,7 @@ namespace Game.Lib {
                 _image.sprite = Sprite.Create(_www.texture, new Rect(0, 0, _www.texture.width, _www.texture.height), new Vector2(0.5f, 0.5f));
             }
             else { Debug.LogError(_www.error); }
+            _www.Dispose();
         }
         /**
          * 字符串转日期格式
@@ -266,19 +267,20 @@ namespace Game.Lib {
         public static Vector3 mathDirectForAngle(Vector3 origin, float angle,float length = 1,int zIndex=2)
         {
             Vector2 PointA = Vector2.zero;
-            // % keeps the sign, so a negative angle stays negative. Exact multiples of 90 use
-            // fixed vectors, which avoids sin/cos rounding error.
+            // % keeps the sign, so a negative multiple of 90 is moved into 0..359 for the switch.
+            // Exact multiples of 90 use the same vectors as mathTraingleForSideGap, without its
+            // sin/cos rounding error.
             angle = angle % 360;
             if (angle % 90 == 0) {
-                switch ((int)angle) {
+                switch (((int)angle + 360) % 360) {
                     case 0:
-                        PointA = new Vector2(length, 0);
+                        PointA = new Vector2(-length, 0);
                         break;
                     case 90:
                         PointA = new Vector2(0, length);
                         break;
                     case 180:
-                        PointA = new Vector2(-length, 0);
+                        PointA = new Vector2(length, 0);
                         break;
                     case 270:
                         PointA = new Vector2(0, -length);

@@ -1,6 +1,7 @@
 using LitJson;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using Game.GameLib;
@@ -24,7 +25,9 @@ namespace Code.Module.Lib.Core
                 if (class_info.GetProperty(key) != null)
                 {
                     object obj;
-                    string value = item.Value.ToString();
+                    // Numbers are written and read in the invariant culture (JSON's own form), so the
+                    // device's decimal separator plays no part; a JSON null gives null.
+                    string value = item.Value == null ? null : item.Value.IsString ? item.Value.ToString() : item.Value.ToJson();
                     // A value that fails to convert is logged, and the property keeps its old
                     // value.
                     try
@@ -33,12 +36,12 @@ namespace Code.Module.Lib.Core
                         {
                             // Numbers are parsed through double, so "12.7" or "1e3" are accepted.
                             // The fraction is truncated, e.g. 12.7 becomes 12.
-                            long x = (long) double.Parse(value);
+                            long x = (long) double.Parse(value, CultureInfo.InvariantCulture);
                             obj = Convert.ChangeType(x.ToString(), class_info.GetProperty(key).PropertyType);
                         }
                         else if (class_info.GetProperty(key).PropertyType == typeof(int))
                         {
-                            obj = Convert.ChangeType(((int)double.Parse(value)).ToString(), class_info.GetProperty(key).PropertyType);
+                            obj = Convert.ChangeType(((int)double.Parse(value, CultureInfo.InvariantCulture)).ToString(), class_info.GetProperty(key).PropertyType);
                         }
                         else if (class_info.GetProperty(key).PropertyType == typeof(JsonData))
                         {
@@ -46,13 +49,13 @@ namespace Code.Module.Lib.Core
                         }
                         else
                         {
-                            obj = Convert.ChangeType(value, class_info.GetProperty(key).PropertyType);
+                            obj = Convert.ChangeType(value, class_info.GetProperty(key).PropertyType, CultureInfo.InvariantCulture);
                         }
                         class_info.GetProperty(key).SetValue(this, obj, null);
                     }
                     catch (Exception e)
                     {
-                        Debug.LogError("解析出错"+ key +"=======" + item.Value.ToString());
+                        Debug.LogError("解析出错"+ key +"=======" + value);
                     }
                 }
                 else

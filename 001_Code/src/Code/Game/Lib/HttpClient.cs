@@ -70,17 +70,16 @@ namespace Code.Game.Lib
             Debug.LogError(outResponse.DataAsText);
         }
         /// <summary>
-        /// post请求
+        /// get请求
         /// </summary>
         /// <param name="url"></param>
         /// <param name="cb"></param>
         private void _requestGet(string url, Action<bool, string> cb)
         {
-            HTTPRequest request = new HTTPRequest(new Uri(url), HTTPMethods.Post, (HTTPRequest outRequest, HTTPResponse outResponse) =>
+            HTTPRequest request = new HTTPRequest(new Uri(url), HTTPMethods.Get, (HTTPRequest outRequest, HTTPResponse outResponse) =>
             {
                 decodeResult(outRequest,outResponse,cb,url);
             });
-            request.RawData = Encoding.UTF8.GetBytes("Field Value");
             request.Send();
         }
 

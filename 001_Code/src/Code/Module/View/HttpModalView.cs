@@ -18,7 +18,7 @@ namespace Code.Module.View
         private Image loading;
 
         double time = 0.0;//网络请求计时
-        float ij = 0;
+        float ij = 1;
         public HttpModalView(string path) : base(path)
         {
         }
@@ -44,9 +44,8 @@ namespace Code.Module.View
             // motion.
             if(time>0.5)
             {
-                // The step grows by one degree on every fixed update, so the spin keeps speeding
-                // up for as long as the overlay is open.
-                loading.transform.Rotate(new Vector3(0,0, ij++));
+                // A steady step of ij degrees on every fixed update.
+                loading.transform.Rotate(new Vector3(0,0, ij));
             }
         }
     }

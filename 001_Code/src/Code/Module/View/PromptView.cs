@@ -25,7 +25,7 @@ namespace Code.Module.View
         [TransformPath("float_game_msg_border/Scroll View/Viewport/Content/desc")]
         private Text float_game_msg_desc;
         /// <summary>
-        /// Holds the latest prompt sequence, so a new prompt can pause the earlier one before
+        /// Holds the latest prompt sequence, so a new prompt can kill the earlier one before
         /// starting its own.
         /// </summary>
         private Sequence seq;
@@ -125,12 +125,12 @@ namespace Code.Module.View
         {
             string desc = obj as string;
             client_prompt_desc.text = desc;
-            // Pausing the old sequence stops its final callback from hiding the border during the
+            // Killing the old sequence stops its final callback from hiding the border during the
             // new prompt.
             if (seq != null)
             {
                 client_prompt_border.DOPause();
-                seq.Pause();
+                seq.Kill();
             }
             seq = DOTween.Sequence();
             // About 0.1 s fade-in, 0.8 s hold at full opacity, then a 0.5 s fade to 0.1 before the

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using Code.Game.Lib;
 using Game.GameCore;
@@ -26,7 +27,9 @@ namespace Code.Module.Lib.Core
                 if (type.GetProperty(key) != null)
                 {
                     object value;
-                    string result_val = kvp.Value.ToString();
+                    // Numbers are written and read in the invariant culture (JSON's own form), so the
+                    // device's decimal separator plays no part; a JSON null gives null.
+                    string result_val = kvp.Value == null ? null : kvp.Value.IsString ? kvp.Value.ToString() : kvp.Value.ToJson();
                     try
                     {
                         // long and int go through double first, so text like "12.0" is accepted.
@@ -34,13 +37,13 @@ namespace Code.Module.Lib.Core
                         // -3.
                         if (type.GetProperty(key).PropertyType == typeof(long))
                         {
-                            long val_long = (long)double.Parse(result_val);
+                            long val_long = (long)double.Parse(result_val, CultureInfo.InvariantCulture);
                             value = Convert.ChangeType(val_long.ToString(), type.GetProperty(key).PropertyType);
                         }
                         else
                         if (type.GetProperty(key).PropertyType == typeof(int))
                         {
-                            int val_int = (int)double.Parse(result_val);
+                            int val_int = (int)double.Parse(result_val, CultureInfo.InvariantCulture);
                             value = Convert.ChangeType(val_int.ToString(), type.GetProperty(key).PropertyType);
                         }
                         else if (type.GetProperty(key).PropertyType == typeof(JsonData))
@@ -51,7 +54,7 @@ namespace Code.Module.Lib.Core
                         }
                         else
                         {
-                            value = Convert.ChangeType(result_val, type.GetProperty(key).PropertyType);
+                            value = Convert.ChangeType(result_val, type.GetProperty(key).PropertyType, CultureInfo.InvariantCulture);
                         }
 
                         type.GetProperty(key).SetValue(this, value, null);
@@ -60,7 +63,7 @@ namespace Code.Module.Lib.Core
                     {
                         // A value that fails to convert is logged and the property keeps its old
                         // value. The remaining keys still apply.
-                        Debug.LogError("解析出错" + key + "=======" + kvp.Value.ToString());
+                        Debug.LogError("解析出错" + key + "=======" + result_val);
                     }
                 }
                 else
